@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Colours that bar segment displays can use.
+/// </summary>
+public enum BarColor { Reseting, Life, Money ,Boost }

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PositionSettee : MonoBehaviour
+{
+    /// <summary>
+    /// Moves the given transform onto this object's position. Rotation and scale are left as they
+    /// are.
+    /// </summary>
+    public void SetPositiontoThis(Transform oldTransorm)
+    {
+        oldTransorm.position = transform.position;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Types of stats; Level is currently the only member.
+/// </summary>
+public enum StatsType
+{
+    Level
+}
