@@ -178,6 +178,11 @@ public class Roboter : MonoBehaviour, IDragable
     /// </summary>
     public void Reset()
     {
+        if (powerType == PowerType.Mover)
+        {
+            RemoveFromMover();
+        }
+
         powerType = PowerType.Reseting;
         nextReset = Time.time + resetingSpeed;
 
