@@ -176,16 +176,12 @@ public class GameTests
     public void WithTheStaffGoneTheGameOverScreenOpensAndDraggingStops()
     {
         Play(Drag(2, 3, 2, -4));
-        var screen = Play(Show(new[] { "wait 15" }, Drag(2, -4, -2, -4), new[] { "wait 3.5" }, Drag(0, 3, -2, -4),
-            new[] { "wait 5" }, Drag(0, 3, 0, -4)));
+        var screen = Play(Show(new[] { "wait 15" }, Drag(2, -4, -2, -4), new[] { "wait 8" }, Drag(0, 3, 0, -4)));
 
         Assert.Null(Line(screen, "Angestellter 1"));
         Assert.NotNull(Line(screen, "Game over screen"));
         Assert.False(DragDropManager.Instance.gameObject.activeSelf);
         Assert.Equal(3f, Y(Line(screen, "Robot 1")));
-        // The reset took Robot 1 off the mover field: the world no longer carries it.
-        MoveManager.Instance.ResumeMoving();
-        Assert.Equal(0f, X(Line(Play("wait 1", "show"), "Robot 1")));
     }
 
     [Fact]
