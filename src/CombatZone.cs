@@ -88,7 +88,7 @@ public class CombatZone : Singleton<CombatZone>
         {
             Singleton<MoveManager>.Instance.StopMoving(false);
             currentBarricade = b;
-            SetBariccadeForAngestellten();
+            SetBarricadeForAngestellten();
         }
 
     }
@@ -162,14 +162,14 @@ public class CombatZone : Singleton<CombatZone>
                         Destroy(currentBarricade.gameObject);
                         currentBarricade = null;
 
-                        SetBariccadeForAngestellten();
+                        SetBarricadeForAngestellten();
                     }
                 }
                 else
                 {
                     // Movement stays stopped while the final boss fight is running, even with this
                     // zone empty.
-                    if (Singleton<FinalBossZone>.Instance.GetTargetEnboss() != null)
+                    if (Singleton<FinalBossZone>.Instance.GetTargetEndboss() != null)
                     {
                         return;
                     }
@@ -184,7 +184,7 @@ public class CombatZone : Singleton<CombatZone>
 
     #region Events
 
-    void SetBariccadeForAngestellten()
+    void SetBarricadeForAngestellten()
     {
         Singleton<GameManager>.Instance.SetTargetBarricadeForAngestellte(currentBarricade);
     }

@@ -22,23 +22,23 @@ public class Endboss : MonoBehaviour
 
     [SerializeField] private ResultScreen gameOverScreen;
 
-    private bool combateStarted = false;
-    private bool gamedEnded = false;
+    private bool combatStarted = false;
+    private bool gameEnded = false;
 
     public void SetEndGame()
     {
-        this.gamedEnded = true;
+        this.gameEnded = true;
     }
 
     private void Update()
     {
-        // Once gamedEnded is set, nothing below runs again, so the end sequence happens only once.
-        if (gamedEnded)
+        // Once gameEnded is set, nothing below runs again, so the end sequence happens only once.
+        if (gameEnded)
         {
             return;
         }
 
-        if (!combateStarted)
+        if (!combatStarted)
         {
             return;
         }
@@ -72,7 +72,7 @@ public class Endboss : MonoBehaviour
                 gameOverScreen.StartShowHighscore();
 
                 // Without this flag the end sequence would repeat every frame.
-                this.gamedEnded = true;
+                this.gameEnded = true;
 
                 return;
             }
@@ -97,7 +97,7 @@ public class Endboss : MonoBehaviour
 
     public void StartCombat()
     {
-        combateStarted = true;
+        combatStarted = true;
 
         // Health is read when combat starts, so modifiers added before this point count.
         currentHealth = statsController.GetHealth();

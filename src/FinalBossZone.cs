@@ -8,41 +8,41 @@ public class FinalBossZone : Singleton<FinalBossZone>
 
     [SerializeField] ResultScreen winningScrren;
 
-    Endboss currenTarget;
+    Endboss currentTarget;
 
-    bool gamedEnded = false;
+    bool gameEnded = false;
 
     /// <summary>
     /// Returns null until the boss enters this zone; CombatZone reads this to decide whether to
     /// resume movement.
     /// </summary>
-    public Endboss GetTargetEnboss()
+    public Endboss GetTargetEndboss()
     {
-        return currenTarget;
+        return currentTarget;
     }
 
     #region unityMethodes
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.TryGetComponent(out Endboss enboss))
+        if (other.gameObject.TryGetComponent(out Endboss endboss))
         {
             // Passing true here, unlike the false used in CombatZone.
             Singleton<MoveManager>.Instance.StopMoving(true);
-            currenTarget = enboss;
+            currentTarget = endboss;
             pathDisplay.SetActive(false);
             endbossLife.SetActive(true);
-            Singleton<GameManager>.Instance.SetEndbossForAngestellte(currenTarget);
-            currenTarget.StartCombat();
+            Singleton<GameManager>.Instance.SetEndbossForAngestellte(currentTarget);
+            currentTarget.StartCombat();
         }
     }
 
     private void Update()
     {
         // Guards against showing the result screen more than once after the boss falls.
-        if (gamedEnded) return;
-        if(currenTarget != null)
+        if (gameEnded) return;
+        if(currentTarget != null)
         {
-            if(currenTarget.GetHealth() <= 0)
+            if(currentTarget.GetHealth() <= 0)
             {
                 // Every Roboter in the scene is reset, not only those in a combat zone.
                 Roboter[] roboters = FindObjectsByType<Roboter>(FindObjectsSortMode.None);
@@ -68,11 +68,11 @@ public class FinalBossZone : Singleton<FinalBossZone>
                 }
 
 
-                currenTarget.SetEndGame();
+                currentTarget.SetEndGame();
                 winningScrren.gameObject.SetActive(true);
                 winningScrren.StartShowHighscore();
 
-                gamedEnded = true;
+                gameEnded = true;
             }
         }
         

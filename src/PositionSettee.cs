@@ -6,8 +6,8 @@ public class PositionSettee : MonoBehaviour
     /// Moves the given transform onto this object's position. Rotation and scale are left as they
     /// are.
     /// </summary>
-    public void SetPositiontoThis(Transform oldTransorm)
+    public void SetPositiontoThis(Transform oldTransform)
     {
-        oldTransorm.position = transform.position;
+        oldTransform.position = transform.position;
     }
 }

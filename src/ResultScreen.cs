@@ -45,7 +45,7 @@ public class ResultScreen : MonoBehaviour
                 number = killedRobots;
             }
 
-            UpdateTKilledRobotstext(number);
+            UpdateKilledRobotsText(number);
 
             yield return null;
         }
@@ -72,7 +72,7 @@ public class ResultScreen : MonoBehaviour
                 number = dokumentsPrinted;
             }
 
-            UpdatePrintedDokcs(number);
+            UpdatePrintedDokuments(number);
 
             yield return null;
         }
@@ -114,13 +114,13 @@ public class ResultScreen : MonoBehaviour
         HighScoreTrackerManager.Instance.Reset();
     }
 
-    private void UpdateTKilledRobotstext(float number)
+    private void UpdateKilledRobotsText(float number)
     {
         // Always two decimals, so 12.5 shows as "12.50".
         killedRobotsDisplay.text = string.Format("{0:0.00}", number);
     }
 
-    private void UpdatePrintedDokcs(float number)
+    private void UpdatePrintedDokuments(float number)
     {
         dokumentsPrintedDisplay.text = string.Format("{0:0.00}", number);
     }
