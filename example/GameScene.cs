@@ -101,7 +101,7 @@ public static class GameScene
         var robotStats = MakeStats(1, 10, 1);
         for (int i = 0; i < 2; i++)
         {
-            var home = Obj("Home " + (i + 1), 2 * i, 3).AddComponent<PositionSettee>();
+            var home = Obj("Home " + (i + 1), 2 * i, 3).AddComponent<PositionSetter>();
             var robot = Obj("Robot " + (i + 1), 2 * i, 3);
             var bar = Obj("bar", 0, -0.7f, robot.transform, false);
             bar.AddComponent<CooldownBarDisplay>().Set("slider", bar.AddComponent<Slider>()).Set("image", bar.AddComponent<Image>())

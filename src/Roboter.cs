@@ -20,7 +20,7 @@ public class Roboter : MonoBehaviour, IDragable
     [SerializeField] private float progressLevelCooldown = 0.5f;
     [SerializeField] private float resetingSpeed = 5f;
 
-    [SerializeField] private PositionSettee positionSetter;
+    [SerializeField] private PositionSetter positionSetter;
 
     private float nextProgress;
     private float currentHealth;

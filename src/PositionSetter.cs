@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PositionSettee : MonoBehaviour
+public class PositionSetter : MonoBehaviour
 {
     /// <summary>
     /// Moves the given transform onto this object's position. Rotation and scale are left as they
