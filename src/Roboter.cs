@@ -306,8 +306,7 @@ public class Roboter : MonoBehaviour, IDragable
         currentHealth = health;
 
         // The bar shows health as a fraction; for example, 5 of 20 gives 0.25.
-        var process = (float)currentHealth / (float)maxHealth;
-        barDisplay.SetValue(process);
+        barDisplay.SetValue(currentHealth / maxHealth);
     }
 
     private void Hit()
@@ -363,9 +362,7 @@ public class Roboter : MonoBehaviour, IDragable
                 {
                     // The robot's damage modifier takes the field's current multiplier; the field
                     // then raises it for the next robot.
-                    var mult = powerField.GetMultiplier();
-
-                    statsController.AddDamageModifier(mult);
+                    statsController.AddDamageModifier(powerField.GetMultiplier());
 
                     powerField.IncreaseMultiplier();
                     powerField.IncreasePrize();
@@ -532,8 +529,7 @@ public class Roboter : MonoBehaviour, IDragable
     public void TakeDamage(float damage)
     {
         // Health is not clamped and can drop below zero.
-        float curentHealth = GetHealth() - damage;
-        SetHealth(curentHealth);
+        SetHealth(GetHealth() - damage);
 
         numberPrefab.Spawn(transform.position, damage);
     }

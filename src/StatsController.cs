@@ -86,7 +86,7 @@ public class StatsController : MonoBehaviour
     {
         // Damage equals level, scaled by the modifier when one is set. Level 4 with modifier 1.5
         // gives 6.
-        float damage = (float)GetLevel();
+        float damage;
         if (damageModifier == 0)
         {
             damage = GetLevel();
