@@ -9,7 +9,7 @@ public class CombatZone : Singleton<CombatZone>
 {
     #region Variables
 
-    List<Roboter> targetAbleRobots = new List<Roboter>();
+    List<Roboter> targetableRobots = new List<Roboter>();
     Roboter currentRoboter;
     Barricade currentBarricade;
 
@@ -69,7 +69,7 @@ public class CombatZone : Singleton<CombatZone>
         {
 
             Singleton<MoveManager>.Instance.StopMoving(false);
-            targetAbleRobots.Add(roboter);
+            targetableRobots.Add(roboter);
 
             // Only the first robot in becomes the active target; later ones wait in the list and
             // are picked up in order by Update.
@@ -141,9 +141,9 @@ public class CombatZone : Singleton<CombatZone>
         }
         else
         {
-            if (targetAbleRobots.Count > 0)
+            if (targetableRobots.Count > 0)
             {
-                currentRoboter = targetAbleRobots[0];
+                currentRoboter = targetableRobots[0];
                 SetTargetForAngestellten();
             }
             else
@@ -199,7 +199,7 @@ public class CombatZone : Singleton<CombatZone>
 
     public void RemoveRobot(Roboter robot)
     {
-        targetAbleRobots.Remove(robot);
+        targetableRobots.Remove(robot);
     }
 
     #endregion

@@ -51,9 +51,9 @@ public class Endboss : MonoBehaviour
             {
                 // no one is found alive
 
-                Roboter[] check = FindObjectsByType<Roboter>(FindObjectsSortMode.None);
+                Roboter[] roboters = FindObjectsByType<Roboter>(FindObjectsSortMode.None);
 
-                foreach (var roboter in check)
+                foreach (var roboter in roboters)
                 {
                     roboter.Reset();
                 }

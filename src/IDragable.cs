@@ -7,7 +7,7 @@ public interface IDragable
 {
     void BeginDrag();
 
-    void Drag(Vector2 movement);
+    void Drag(Vector2 position);
 
     void EndDrag();
 

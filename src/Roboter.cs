@@ -116,9 +116,9 @@ public class Roboter : MonoBehaviour, IDragable
                 {
                     // no one is found alive
 
-                    Roboter[] check = FindObjectsByType<Roboter>(FindObjectsSortMode.None);
+                    Roboter[] roboters = FindObjectsByType<Roboter>(FindObjectsSortMode.None);
 
-                    foreach (var roboter in check)
+                    foreach (var roboter in roboters)
                     {
                         // Reset also puts this robot into Reseting, so the combat branch does not
                         // run for it again.
@@ -233,9 +233,9 @@ public class Roboter : MonoBehaviour, IDragable
         statsController.ApplyToDisplay(statsDisplay);
     }
 
-    public void Drag(Vector2 movement)
+    public void Drag(Vector2 position)
     {
-        transform.position = movement;
+        transform.position = position;
     }
 
     public void EndDrag()

@@ -35,16 +35,16 @@ public class StatsDisplay : MonoBehaviour
 
         if (robo != null)
         {
-            var damage = robo.GetStatsController().damageModifier;
+            var damageModifier = robo.GetStatsController().damageModifier;
             // Modifiers at or below 0.01 count as none and hide the multiplier text.
-            if (damage <= 0.01f)
+            if (damageModifier <= 0.01f)
             {
                 this.multiplierDisplay.text = "";
             }
             else
             {
                 // One decimal place, so a modifier of 2 shows as "x2.0".
-                this.multiplierDisplay.text = $"x{damage:0.0}";
+                this.multiplierDisplay.text = $"x{damageModifier:0.0}";
             }
 
             SetLevelStat(robo.GetStatsController().GetLevel());
@@ -52,14 +52,14 @@ public class StatsDisplay : MonoBehaviour
 
         if (ange != null)
         {
-            var damage2 = ange.GetStatsController().damageModifier;
-            if (damage2 <= 0.01f)
+            var damageModifier = ange.GetStatsController().damageModifier;
+            if (damageModifier <= 0.01f)
             {
                 this.multiplierDisplay.text = "";
             }
             else
             {
-                this.multiplierDisplay.text = $"x{damage2:0.0}";
+                this.multiplierDisplay.text = $"x{damageModifier:0.0}";
             }
 
             SetLevelStat(ange.GetStatsController().GetLevel());
@@ -73,27 +73,27 @@ public class StatsDisplay : MonoBehaviour
     {
         if (robo != null)
         {
-            var damage = robo.GetStatsController().damageModifier;
-            if (damage <= 0.01f)
+            var damageModifier = robo.GetStatsController().damageModifier;
+            if (damageModifier <= 0.01f)
             {
                 this.multiplierDisplay.text = "";
             }
             else
             {
-                this.multiplierDisplay.text = $"x{damage:0.0}";
+                this.multiplierDisplay.text = $"x{damageModifier:0.0}";
             }
         }
 
         if (ange != null)
         {
-            var damage2 = ange.GetStatsController().damageModifier;
-            if (damage2 <= 0.01f)
+            var damageModifier = ange.GetStatsController().damageModifier;
+            if (damageModifier <= 0.01f)
             {
                 this.multiplierDisplay.text = "";
             }
             else
             {
-                this.multiplierDisplay.text = $"x{damage2:0.0}";
+                this.multiplierDisplay.text = $"x{damageModifier:0.0}";
             }
         }
     }
